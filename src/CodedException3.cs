@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 [Serializable]
-public sealed class CodedException3 : AppException
+public sealed class CodedException3 : AppFaultException
 {
     /// <summary>
     /// Message puts count between two resource strings.

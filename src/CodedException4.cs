@@ -1,8 +1,7 @@
 using System;
-using IxbeRa.Properties;
 
 [Serializable]
-public sealed class CodedException4 : AppException
+public sealed class CodedException4 : AppFaultException
 {
     /// <summary>
     /// Message order: resource text, detail, resource text, then code.

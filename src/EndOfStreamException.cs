@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 [Serializable]
-public sealed class EndOfStreamException : AppException {
+public sealed class EndOfStreamException : AppFaultException {
     public EndOfStreamException() : base(ResourceStrings.fqu(-1769381458)) {
     }
 

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 [Serializable]
-public sealed class ErrorCodeException : AppException
+public sealed class ErrorCodeException : AppFaultException
 {
     public ErrorCodeException(int level)
         : base("Warning level must be less than " + level + " (inclusive).")

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 [System.Serializable]
-public sealed class ContextualException : AppException
+public sealed class ContextualException : AppFaultException
 {
     /// <summary>
     /// innerException must not be null, because its Message is read while the message is built and

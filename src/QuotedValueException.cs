@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 [Serializable]
-public sealed class QuotedValueException : AppException {
+public sealed class QuotedValueException : AppFaultException {
     /// <summary>
     /// The column name sits between two fixed parts; a null name concatenates as empty.
     /// </summary>

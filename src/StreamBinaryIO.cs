@@ -221,7 +221,7 @@ public static class StreamBinaryIO
         else if (type == typeof(Guid))
             WriteGuid(stream, (Guid)value);
         else
-            throw new UnsupportedTypeException(type);
+            throw new UnregisteredTypeException(type);
     }
     /// <summary>
     /// Writes a specified bytes array to the specified Stream.
@@ -484,7 +484,7 @@ public static class StreamBinaryIO
             return ReadDateTime(stream);
         if (type == typeof(Guid))
             return ReadGuid(stream);
-        throw new UnsupportedTypeException(type);
+        throw new UnregisteredTypeException(type);
     }
     /// <summary>
     /// Reads a specified byte array from the specified Stream.

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 [Serializable]
-public sealed class SerializedFailure : AppException
+public sealed class SerializedFailure : AppFaultException
 {
     public SerializedFailure(string message)
         : base(message)

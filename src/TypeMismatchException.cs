@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 [Serializable]
-public sealed class TypeMismatchException : AppException {
+public sealed class TypeMismatchException : AppFaultException {
     /// <summary>
     /// A null type throws while building the message, before this exception is created.
     /// </summary>

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 [Serializable]
-public sealed class UnregisteredTypeException : AppException
+public sealed class UnregisteredTypeException : AppFaultException
 {
 	/// <summary>
 	/// A null type throws NullReferenceException here.

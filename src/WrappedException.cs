@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 [Serializable]
-public sealed class WrappedException : AppException
+public sealed class WrappedException : AppFaultException
 {
     /// <summary>
     /// A null innerException throws NullReferenceException here, because its Message is read.

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 [Serializable]
-public sealed class WrappedException2 : AppException
+public sealed class WrappedException2 : AppFaultException
 {
     /// <summary>
     /// e must not be null; its Message is read here.
