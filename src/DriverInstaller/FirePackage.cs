@@ -88,8 +88,8 @@ namespace DriverInstaller
 		public override bool IsCompatibleWith(InstalledProduct newProduct)
 		{
 			bool isCompatible = base.IsCompatibleWith(newProduct);
-			// Besides the base rule, any CompatibilityTarget may replace this product.
-			if (!isCompatible) { isCompatible = (newProduct is CompatibilityTarget); }
+			// Besides the base rule, any VimbaSdk may replace this product.
+			if (!isCompatible) { isCompatible = (newProduct is VimbaSdk); }
 			return isCompatible;
 		}
 	}

@@ -60,8 +60,8 @@ namespace DriverInstaller
 		public override bool IsCompatibleWith(InstalledProduct newProduct)
 		{
 			bool isCompatible = base.IsCompatibleWith(newProduct);
-			// As a fallback, any CompatibilityTarget counts as compatible.
-			if (!isCompatible) { isCompatible = (newProduct is CompatibilityTarget); }
+			// As a fallback, any VimbaSdk counts as compatible.
+			if (!isCompatible) { isCompatible = (newProduct is VimbaSdk); }
 			return isCompatible;
 		}
 	}

@@ -36,7 +36,7 @@ namespace DriverInstaller
 		public override bool IsCompatibleWith(InstalledProduct newProduct)
 		{
 			bool isCompatible = base.IsCompatibleWith(newProduct);
-			if (!isCompatible) { isCompatible = (newProduct is CompatibilityTarget); }
+			if (!isCompatible) { isCompatible = (newProduct is VimbaSdk); }
 			return isCompatible;		}
 
 		protected override void AddDriverPackages()
@@ -65,7 +65,7 @@ namespace DriverInstaller
 			try
 			{
 				// collect camera sdks and filter drivers for airvision
-				InstalledProduct[] fireProducts = FireGrabTL.GetInstalledProducts(DeviceClassIds.INTERFACECLASS_GUID_USB);
+				InstalledProduct[] fireProducts = FirePackage.GetInstalledProducts(DeviceClassIds.INTERFACECLASS_GUID_USB);
 				
 				foreach (InstalledProduct firePackage in fireProducts)
 				{
