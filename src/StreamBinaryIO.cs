@@ -493,9 +493,15 @@ public static class StreamBinaryIO
     /// <param name="bytes">The specified byte array.</param>
     public static void ReadExactly(Stream stream, Byte[] bytes)
     {
-        // A single Read call may return fewer bytes than asked even before the end of stream, and
-        // any short read here is treated as end of stream.
-        if (stream.Read(bytes, 0, bytes.Length) != bytes.Length)
-            throw new EndOfStreamException();
+        // A single Read call may return fewer bytes than asked even before the end of stream, so
+        // it reads again until the array is full; only a Read that returns 0 is end of stream.
+        int offset = 0;
+        while (offset < bytes.Length)
+        {
+            int read = stream.Read(bytes, offset, bytes.Length - offset);
+            if (read == 0)
+                throw new EndOfStreamException();
+            offset += read;
+        }
     }
 }

@@ -21,6 +21,30 @@ public class StreamBinaryIOTests
         Assert.Equal(stream.Length, stream.Position);
     }
 
+    /// <summary>
+    /// Hands out at most one byte a Read, as a pipe or a network stream may.
+    /// </summary>
+    class TricklingStream : MemoryStream
+    {
+        public TricklingStream(byte[] bytes) : base(bytes) { }
+
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            return base.Read(buffer, offset, Math.Min(count, 1));
+        }
+    }
+
+    [Fact]
+    public void ShortReadsAreReadAgainUntilTheValueIsWhole()
+    {
+        var written = new MemoryStream();
+        StreamBinaryIO.WriteValue(written, typeof(long), long.MaxValue);
+        StreamBinaryIO.WriteValue(written, typeof(string), "héllo");
+        var stream = new TricklingStream(written.ToArray());
+        Assert.Equal(long.MaxValue, StreamBinaryIO.ReadValue(stream, typeof(long)));
+        Assert.Equal("héllo", StreamBinaryIO.ReadValue(stream, typeof(string)));
+    }
+
     [Fact]
     public void ReadingPastTheEndThrowsTheProjectsEndOfStream()
     {
