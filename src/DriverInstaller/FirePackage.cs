@@ -60,23 +60,26 @@ namespace DriverInstaller
 			// attached before the package is added to the list.
 			if (driverPackage!=null)
 			{
-				// add sdk files to the system directories
-				string source = Path.Combine(Path.Combine(m_installDir, @"bin\win32-vc120"), "GARVIDEXCamAPI.dll");
+				// add sdk files to the system directories: the System folder takes the process's own
+				// architecture, so a 64-bit process copies the 64-bit DLLs there
+				string binDir = bIs64BitProcess ? @"bin\win64-vc120" : @"bin\win32-vc120";
+				string source = Path.Combine(Path.Combine(m_installDir, binDir), "GARVIDEXCamAPI.dll");
 				string destination = Path.Combine(PathLocations.GetPath(PathLocations.Folder.System), "GARVIDEXCamAPI.dll");
 				driverPackage.AddFile(source, destination);
 
-				source = Path.Combine(Path.Combine(m_installDir, @"bin\win32-vc120"), "GARVIDEXCamBlkFire.dll");
+				source = Path.Combine(Path.Combine(m_installDir, binDir), "GARVIDEXCamBlkFire.dll");
 				destination = Path.Combine(PathLocations.GetPath(PathLocations.Folder.System), "GARVIDEXCamBlkFire.dll");
 				driverPackage.AddFile(source, destination);
 
-				// The extra copies into the System_x86 folder happen only in a 64-bit process.
+				// The extra copies of the 32-bit DLLs into the System_x86 folder happen only in a
+				// 64-bit process.
 				if (bIs64BitProcess)
 				{
-					source = Path.Combine(Path.Combine(m_installDir, @"bin\win64-vc120"), "GARVIDEXCamAPI.dll");
+					source = Path.Combine(Path.Combine(m_installDir, @"bin\win32-vc120"), "GARVIDEXCamAPI.dll");
 					destination = Path.Combine(PathLocations.GetPath(PathLocations.Folder.System_x86), "GARVIDEXCamAPI.dll");
 					driverPackage.AddFile(source, destination);
 
-					source = Path.Combine(Path.Combine(m_installDir, @"bin\win64-vc120"), "GARVIDEXCamBlkFire.dll");
+					source = Path.Combine(Path.Combine(m_installDir, @"bin\win32-vc120"), "GARVIDEXCamBlkFire.dll");
 					destination = Path.Combine(PathLocations.GetPath(PathLocations.Folder.System_x86), "GARVIDEXCamBlkFire.dll");
 					driverPackage.AddFile(source, destination);
 				}
