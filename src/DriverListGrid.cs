@@ -123,7 +123,7 @@ public sealed class DriverListGrid : CustomGridControl
             string oemaiknosname = driver.OemainfName;
             LocationInfo oem = driver.WinReg;
             string oemKeyString;
-            oemKeyString = oem == null ? null : "DrvList:Cell:GarvidexFileLocation" + oem;
+            oemKeyString = oem == null ? null : ResourceProvider.GetInstance().GetString("DrvList:Cell:GarvidexFileLocation") + oem.Guid;
             string sourceText;
             // Source text falls back in order: DefaultSource when there is no WinReg, SourceFile
             // when WinReg has no Guid, otherwise the Guid.
