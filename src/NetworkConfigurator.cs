@@ -113,8 +113,16 @@ public sealed partial class NetworkConfigurator : IDisposable
                     {
                         // Waits up to 5000 ms for the write lock. If another process holds it, the
                         // call throws and the holder's description is traced in the finally block.
-                        // The counter has already been incremented at that point.
                         pWriteLock.AcquireLock(5000, clientDesc, out pchDescription);
+                    }
+                    catch
+                    {
+                        // Undoes this instance's share, so no later instance uses the object
+                        // without the lock and initialization.
+                        refCounter--;
+                        Marshal.ReleaseComObject(INetCfg_);
+                        INetCfg_ = null;
+                        throw;
                     }
                     finally
                     {
@@ -242,6 +250,7 @@ public sealed partial class NetworkConfigurator : IDisposable
                     pncc.GetRegistryKey(out keyHandle);
                     RegistryKey key = RegistryHelper.OpenKeyFromHandle(keyHandle, false);
                     object value = key.GetValue(ResourceStrings.GetString(-1769389378));
+                    key.Close();
                     if (value != null && value is int)
                         status = (int)value;
                 }
@@ -538,7 +547,7 @@ public sealed partial class NetworkConfigurator : IDisposable
                             if (parts[1] == bindingName)
                             {
                                 binding.SetBindingEnabled(e);
-                                INetCfg_.Apply();
+                                HandleResult(INetCfg_.Apply(), ref removDetectedOut);
                                 break;
                             }
 
@@ -652,7 +661,7 @@ public sealed partial class NetworkConfigurator : IDisposable
                     // The setup flags value of 2 and an upgrade build of 0 are passed through
                     // unchanged. The returned component is only held so it can be released in the
                     // finally block.
-                    NetCfgInstaller.InstallFromInf(originalInfFileName, optionsPtr, 2, 0, null, null, out obj);
+                    HandleResult(NetCfgInstaller.InstallFromInf(originalInfFileName, optionsPtr, 2, 0, null, null, out obj), ref removDetected);
                     NetCfgComponent = (INetCfgComponent)obj;
                 }
                 finally
@@ -660,9 +669,9 @@ public sealed partial class NetworkConfigurator : IDisposable
                     Marshal.FreeHGlobal(optionsPtr);
                 }
 
-                // Apply commits the install. A restart request surfaces as a COMException and is
-                // mapped by HandleComException.
-                INetCfg_.Apply();
+                // Apply commits the install. A restart request is a success code, which
+                // HandleResult turns into the flag.
+                HandleResult(INetCfg_.Apply(), ref removDetected);
 
                 Trace.WriteLine(ResourceStrings.GetString(-1769386103));
             }
@@ -711,9 +720,8 @@ public sealed partial class NetworkConfigurator : IDisposable
                     throw new Exception(string.Format(ResourceStrings.GetString(-1769386971), component));
 
                 Guid classGuid;
-                // The component's instance GUID is passed to QueryInterfaceByClass in the class
-                // GUID slot, so the locator is looked up by that GUID.
-                pncc.GetInstanceGuid(out classGuid);
+                // The locator is looked up by the component's setup class GUID.
+                pncc.GetClassGuid(out classGuid);
 
                 INetCfg_.QueryInterfaceByClass(ref classGuid, ref ComGuids.IidComponentLocator, out obj);
                 Class = (INetCfgComponentLocator)obj;
@@ -740,14 +748,14 @@ public sealed partial class NetworkConfigurator : IDisposable
                     Marshal.StructureToPtr(options, optionsPtr, false);
                     // The null references pointer means no out-of-band list is requested. Apply
                     // below commits the removal.
-                    installer.RemoveComponentObject(pncc, optionsPtr, IntPtr.Zero);
+                    HandleResult(installer.RemoveComponentObject(pncc, optionsPtr, IntPtr.Zero), ref removDetectedOut);
                 }
                 finally
                 {
                     Marshal.FreeHGlobal(optionsPtr);
                 }
 
-                INetCfg_.Apply();
+                HandleResult(INetCfg_.Apply(), ref removDetectedOut);
             }
             catch (COMException ex)
             {
@@ -809,6 +817,19 @@ public sealed partial class NetworkConfigurator : IDisposable
         string winError = GetWin32Error(ex);
 
         throw new Exception(winError, ex);
+    }
+
+    /// <summary>
+    /// Throws a failure code as the interop layer would. A restart request is a success code, which
+    /// the interop layer drops, so it sets the flag here.
+    /// </summary>
+    /// <param name="hr">The HRESULT of the call.</param>
+    /// <param name="res">Set to true if the system must be restarted.</param>
+    private static void HandleResult(int hr, ref bool res)
+    {
+        Marshal.ThrowExceptionForHR(hr);
+        if (hr == 0x0004A020)
+            res = true;
     }
 
     /// <summary>
@@ -1166,9 +1187,9 @@ public sealed partial class NetworkConfigurator : IDisposable
     internal interface INetCfgLock
     {
         /// <summary>
-        /// The timeout is marshalled as a 64-bit value, so an int literal such as 5000 is widened.
+        /// The timeout is marshalled as a 32-bit value, the native DWORD.
         /// </summary>
-        void AcquireLock([In][MarshalAs(UnmanagedType.I8)] ulong timeout,
+        void AcquireLock([In][MarshalAs(UnmanagedType.U4)] uint timeout,
             [In][MarshalAs(UnmanagedType.LPWStr)] string clientDescription,
             [MarshalAs(UnmanagedType.LPWStr)] out string lockHolder);
 
@@ -1258,7 +1279,8 @@ public sealed partial class NetworkConfigurator : IDisposable
         void OpenComponent([In] IntPtr p1, [In] IntPtr p2,
             [MarshalAs(UnmanagedType.IUnknown)] out object component);
 
-        void InstallFromInf([In][MarshalAs(UnmanagedType.LPWStr)] string infId,
+        [PreserveSig]
+        int InstallFromInf([In][MarshalAs(UnmanagedType.LPWStr)] string infId,
             [In] IntPtr options,
             [In][MarshalAs(UnmanagedType.U4)] int setupFlags,
             [In][MarshalAs(UnmanagedType.U4)] int upgradeFromBuild,
@@ -1270,7 +1292,8 @@ public sealed partial class NetworkConfigurator : IDisposable
         /// The options parameter must point to an initialized ComponentInstallOptions. The caller
         /// owns that memory.
         /// </summary>
-        void RemoveComponentObject([Out][MarshalAs(UnmanagedType.IUnknown)] object component,
+        [PreserveSig]
+        int RemoveComponentObject([Out][MarshalAs(UnmanagedType.IUnknown)] object component,
             [In] IntPtr options,
             [Out] IntPtr references);
     }
@@ -1329,7 +1352,8 @@ public sealed partial class NetworkConfigurator : IDisposable
 
         void Uninitialize();
 
-        void Apply();
+        [PreserveSig]
+        int Apply();
 
         void Cancel();
 
