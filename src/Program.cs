@@ -40,7 +40,6 @@ public sealed class CodedException : CodedExceptionBase
     }
 }
 
-
 static class Program
 {
     [STAThread]
