@@ -171,7 +171,7 @@ public sealed class DriverListGrid : CustomGridControl
         SourceGrid.Cells.Views.Cell statusColumnView = new SourceGrid.Cells.Views.Cell(namesColumnView);
         statusColumnView.ForeColor = System.Drawing.SystemColors.GrayText;
         SourceGrid.Cells.Views.Button buttonView = new SourceGrid.Cells.Views.Button();
-        buttonView.ImageMargin = new DevAge.Drawing.Padding((float)2, 0, 0, 0);
+        buttonView.ImageMargin = new DevAge.Drawing.Padding(2, 0, 0, 0);
         buttonView.ImageAlign = DevAge.Drawing.ContentAlignment.MiddleRight;
         buttonView.TextAlignment = DevAge.Drawing.ContentAlignment.MiddleCenter;
         ButtonCellView viewShowPluginButton = new SourceGrid.Cells.Views.Button(buttonView);

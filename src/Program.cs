@@ -29,10 +29,10 @@ public sealed class CodedException : CodedExceptionBase
     public CodedException(string message, Exception innerException): base(1615, message, innerException)
     {
     }
-    public CodedException(string message): this(message, (Exception)null)
+    public CodedException(string message): this(message, null)
     {
     }
-    public CodedException(): this((string)null, (Exception)null)
+    public CodedException(): this(null, null)
     {
     }
     protected CodedException(SerializationInfo info, StreamingContext context) : base(info, context)

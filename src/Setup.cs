@@ -36,7 +36,7 @@ public sealed class CodedException5 : CodedExceptionBase
 	}
 
 	public CodedException5()
-		: this((string)null, (Exception)null)
+		: this(null, null)
 	{
 	}
 

@@ -12,7 +12,7 @@ namespace Microsoft.Deployment.WindowsInstaller
 		private string name;
 
 		public CustomActionAttribute()
-			: this((string)null)
+			: this(null)
 		{
 		}
 
