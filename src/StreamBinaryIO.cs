@@ -243,8 +243,7 @@ public static class StreamBinaryIO
     {
         var bytes = ReadByteArray(stream);
         // The Guid constructor throws unless the block is exactly 16 bytes long.
-        var result = new Guid(bytes);
-        return result;
+        return new Guid(bytes);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to Decimal data type.
@@ -259,8 +258,7 @@ public static class StreamBinaryIO
         var bits4 = ReadInt32(stream);
         // The Decimal constructor throws ArgumentException when the flags word has bits outside
         // the sign and a scale of 0 to 28.
-        var result = new Decimal(new[] { bits1, bits2, bits3, bits4 });
-        return result;
+        return new Decimal(new[] { bits1, bits2, bits3, bits4 });
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to DateTime data type.
@@ -272,8 +270,7 @@ public static class StreamBinaryIO
         var oaDate = ReadDouble(stream);
         // FromOADate throws ArgumentException for values outside the valid OLE Automation date
         // range.
-        var result = DateTime.FromOADate(oaDate);
-        return result;
+        return DateTime.FromOADate(oaDate);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to Single data type.
@@ -286,8 +283,7 @@ public static class StreamBinaryIO
         // as the value being read.
         var bytes = BitConverter.GetBytes((Single)0);
         ReadExactly(stream, bytes);
-        var result = BitConverter.ToSingle(bytes, 0);
-        return result;
+        return BitConverter.ToSingle(bytes, 0);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to Double data type.
@@ -298,8 +294,7 @@ public static class StreamBinaryIO
     {
         var bytes = BitConverter.GetBytes((Double)0);
         ReadExactly(stream, bytes);
-        var result = BitConverter.ToDouble(bytes, 0);
-        return result;
+        return BitConverter.ToDouble(bytes, 0);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to Int16 data type.
@@ -310,8 +305,7 @@ public static class StreamBinaryIO
     {
         var bytes = BitConverter.GetBytes((Int16)0);
         ReadExactly(stream, bytes);
-        var result = BitConverter.ToInt16(bytes, 0);
-        return result;
+        return BitConverter.ToInt16(bytes, 0);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to Int32 data type.
@@ -322,8 +316,7 @@ public static class StreamBinaryIO
     {
         var bytes = BitConverter.GetBytes(0);
         ReadExactly(stream, bytes);
-        var result = BitConverter.ToInt32(bytes, 0);
-        return result;
+        return BitConverter.ToInt32(bytes, 0);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to Int64 data type.
@@ -334,8 +327,7 @@ public static class StreamBinaryIO
     {
         var bytes = BitConverter.GetBytes((Int64)0);
         ReadExactly(stream, bytes);
-        var result = BitConverter.ToInt64(bytes, 0);
-        return result;
+        return BitConverter.ToInt64(bytes, 0);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to UInt16 data type.
@@ -347,8 +339,7 @@ public static class StreamBinaryIO
     {
         var bytes = BitConverter.GetBytes((UInt16)0);
         ReadExactly(stream, bytes);
-        var result = BitConverter.ToUInt16(bytes, 0);
-        return result;
+        return BitConverter.ToUInt16(bytes, 0);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to UInt32 data type.
@@ -360,8 +351,7 @@ public static class StreamBinaryIO
     {
         var bytes = BitConverter.GetBytes((UInt32)0);
         ReadExactly(stream, bytes);
-        var result = BitConverter.ToUInt32(bytes, 0);
-        return result;
+        return BitConverter.ToUInt32(bytes, 0);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to UInt64 data type.
@@ -373,8 +363,7 @@ public static class StreamBinaryIO
     {
         var bytes = BitConverter.GetBytes((UInt64)0);
         ReadExactly(stream, bytes);
-        var result = BitConverter.ToUInt64(bytes, 0);
-        return result;
+        return BitConverter.ToUInt64(bytes, 0);
     }
     /// <summary>
     /// Reads a byte of data from the specified stream and decodes it to Byte data type.
@@ -398,8 +387,7 @@ public static class StreamBinaryIO
     {
         var bytes = BitConverter.GetBytes('\0');
         ReadExactly(stream, bytes);
-        var result = BitConverter.ToChar(bytes, 0);
-        return result;
+        return BitConverter.ToChar(bytes, 0);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to Boolean data type.
@@ -410,9 +398,8 @@ public static class StreamBinaryIO
     {
         var bytes = BitConverter.GetBytes(false);
         ReadExactly(stream, bytes);
-        var result = BitConverter.ToBoolean(bytes, 0);
         // Any nonzero byte reads back as true.
-        return result;
+        return BitConverter.ToBoolean(bytes, 0);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to String data type.
@@ -423,8 +410,7 @@ public static class StreamBinaryIO
     public static String ReadString(Stream stream, Encoding encoding)
     {
         var bytes = ReadByteArray(stream);
-        var result = encoding.GetString(bytes);
-        return result;
+        return encoding.GetString(bytes);
     }
     /// <summary>
     /// Reads a byte array of data from the specified stream and decodes it to Byte[] data type.
