@@ -5,7 +5,7 @@ public class DriverItem
 {
 	public string DriverName { get; set; }
 	public string DriverPath { get; set; }
-	public string OemainfName { get; set; }
+	public string OemInfName { get; set; }
 	public string SourceFile { get; set; }
 	public string DefaultSource { get; set; }
 	public LocationInfo WinReg { get; set; }

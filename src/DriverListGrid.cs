@@ -94,9 +94,7 @@ public sealed class DriverListGrid : CustomGridControl
         int[] rowsIndex = selectedRegion.GetRowsIndex();
         foreach (int rowIndex in rowsIndex)
         {
-            RowModel r = Rows[rowIndex];
-            DriverItem d = (DriverItem)r.Tag;
-            driverInfo.Add(d);
+            driverInfo.Add((DriverItem)Rows[rowIndex].Tag);
         }
         return driverInfo.ToArray(); // return a copy
     }
@@ -120,10 +118,9 @@ public sealed class DriverListGrid : CustomGridControl
             Rows[rowIndex].Height = 23; // smaller default rows
 
             // driver name
-            string oemaiknosname = driver.OemainfName;
+            string oemInfName = driver.OemInfName;
             LocationInfo oem = driver.WinReg;
-            string oemKeyString;
-            oemKeyString = oem == null ? null : ResourceProvider.GetInstance().GetString("DrvList:Cell:GarvidexFileLocation") + oem.Guid;
+            string oemKeyString = oem == null ? null : ResourceProvider.GetInstance().GetString("DrvList:Cell:GarvidexFileLocation") + oem.Guid;
             string sourceText;
             // Source text falls back in order: DefaultSource when there is no WinReg, SourceFile
             // when WinReg has no Guid, otherwise the Guid.
@@ -136,9 +133,9 @@ public sealed class DriverListGrid : CustomGridControl
 
             this[rowIndex, 0] = new TextCell(driver.DriverName);
             this[rowIndex, 0].Editor = TextModel;
-            if (!string.IsNullOrEmpty(oemaiknosname))
+            if (!string.IsNullOrEmpty(oemInfName))
             {
-                this[rowIndex, 0].ToolTipText = oemaiknosname;
+                this[rowIndex, 0].ToolTipText = oemInfName;
                 this[rowIndex, 0].AddController(CellTooltip);
             }
             this[rowIndex, 0].AddController(MenuController);

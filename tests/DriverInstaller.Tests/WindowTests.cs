@@ -10,7 +10,7 @@ using Xunit;
 public class WindowTests : IDisposable
 {
     readonly TestMachine machine = new TestMachine();
-    readonly DriverItem withGuid = new DriverItem { DriverName = "a.inf", DriverPath = "dirA", OemainfName = "oem.inf", WinReg = new LocationInfo { Guid = Guid.NewGuid() } };
+    readonly DriverItem withGuid = new DriverItem { DriverName = "a.inf", DriverPath = "dirA", OemInfName = "oem.inf", WinReg = new LocationInfo { Guid = Guid.NewGuid() } };
     readonly DriverItem withoutGuid = new DriverItem { DriverName = "b.inf", SourceFile = "source.inf", WinReg = new LocationInfo() };
     readonly DriverItem withoutWinReg = new DriverItem { DriverName = "c.inf", DefaultSource = "default" };
     Form form;
