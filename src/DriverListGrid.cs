@@ -31,8 +31,8 @@ public sealed class DriverListGrid : CustomGridControl
     public DriverListGrid()
     {
         // Columns come from the enum names, in enum order, and each header text is looked up as
-        // "DrvList:Column:" plus the name. LoadItems and RefreshRowStyles use fixed indices 0 to
-        // 2, so reordering the enum changes which data lands under which header.
+        // "DrvList:Column:" plus the name. LoadItems and RefreshRowStyles address the columns by the
+        // same enum, so each value stays under its header.
         string[] columnNames = System.Enum.GetNames(typeof(DriverListGrid.Column));
         ColumnsCount = columnNames.Length;
         FixedRows = 1;
@@ -131,30 +131,30 @@ public sealed class DriverListGrid : CustomGridControl
             else
                 sourceText = oem.Guid.ToString();
 
-            this[rowIndex, 0] = new TextCell(driver.DriverName);
-            this[rowIndex, 0].Editor = TextModel;
+            this[rowIndex, (int)Column.Name] = new TextCell(driver.DriverName);
+            this[rowIndex, (int)Column.Name].Editor = TextModel;
             if (!string.IsNullOrEmpty(oemInfName))
             {
-                this[rowIndex, 0].ToolTipText = oemInfName;
-                this[rowIndex, 0].AddController(CellTooltip);
+                this[rowIndex, (int)Column.Name].ToolTipText = oemInfName;
+                this[rowIndex, (int)Column.Name].AddController(CellTooltip);
             }
-            this[rowIndex, 0].AddController(MenuController);
+            this[rowIndex, (int)Column.Name].AddController(MenuController);
 
             // driver physical location in HDD
-            this[rowIndex, 1] = new TextCell(driver.DriverPath);
-            this[rowIndex, 1].Editor = TextModel;
-            this[rowIndex, 1].AddController(MenuController);
+            this[rowIndex, (int)Column.Location] = new TextCell(driver.DriverPath);
+            this[rowIndex, (int)Column.Location].Editor = TextModel;
+            this[rowIndex, (int)Column.Location].AddController(MenuController);
 
             // driver source
             DriverSourceCell c = new DriverSourceCell(sourceText);
             c.Image = ResourceProvider.GetSourceImage();
-            this[rowIndex, 2] = c;
+            this[rowIndex, (int)Column.DriverSource] = c;
             if (!string.IsNullOrEmpty(oemKeyString))
             {
-                this[rowIndex, 2].ToolTipText = oemKeyString;
-                this[rowIndex, 2].AddController(CellTooltip);
+                this[rowIndex, (int)Column.DriverSource].ToolTipText = oemKeyString;
+                this[rowIndex, (int)Column.DriverSource].AddController(CellTooltip);
             }
-            this[rowIndex, 2].AddController(MenuController);
+            this[rowIndex, (int)Column.DriverSource].AddController(MenuController);
         }
     }
 
@@ -189,14 +189,14 @@ public sealed class DriverListGrid : CustomGridControl
                     break;
                 }
             }
-            this[rowIndex, 0].View = (registered ? namesColumnView : statusColumnView);
-            this[rowIndex, 1].View = (registered ? namesColumnView : statusColumnView);
-            this[rowIndex, 2].View = (registered ? buttonView : viewShowPluginButton);
+            this[rowIndex, (int)Column.Name].View = (registered ? namesColumnView : statusColumnView);
+            this[rowIndex, (int)Column.Location].View = (registered ? namesColumnView : statusColumnView);
+            this[rowIndex, (int)Column.DriverSource].View = (registered ? buttonView : viewShowPluginButton);
             // Removing before re-adding keeps repeated refreshes from attaching the button
             // behavior twice. Greyed rows are left without it.
-            this[rowIndex, 2].RemoveController(MenuButtonClick);
+            this[rowIndex, (int)Column.DriverSource].RemoveController(MenuButtonClick);
             if (registered)
-                this[rowIndex, 2].AddController(MenuButtonClick);
+                this[rowIndex, (int)Column.DriverSource].AddController(MenuButtonClick);
         }
         Refresh();
     }
