@@ -21,21 +21,21 @@ public sealed class ContextualException : AppFaultException
 
 
 [System.Serializable]
-public sealed class CodedException : CodedExceptionBase
+public sealed class BadQuerySyntaxException : CodedExceptionBase
 {
     /// <summary>
     /// Every constructor ends up here, so the code is always 1615.
     /// </summary>
-    public CodedException(string message, Exception innerException): base(1615, message, innerException)
+    public BadQuerySyntaxException(string message, Exception innerException): base(1615, message, innerException)
     {
     }
-    public CodedException(string message): this(message, null)
+    public BadQuerySyntaxException(string message): this(message, null)
     {
     }
-    public CodedException(): this(null, null)
+    public BadQuerySyntaxException(): this(null, null)
     {
     }
-    protected CodedException(SerializationInfo info, StreamingContext context) : base(info, context)
+    protected BadQuerySyntaxException(SerializationInfo info, StreamingContext context) : base(info, context)
     {
     }
 }

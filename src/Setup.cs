@@ -19,28 +19,28 @@ public sealed class WrappedException3 : AppFaultException
 }
 
 [Serializable]
-public sealed class CodedException5 : CodedExceptionBase
+public sealed class InstallCanceledException : CodedExceptionBase
 {
 	/// <summary>
 	/// Every constructor funnels here, so all instances carry exit code 1602, the user-cancelled
 	/// code.
 	/// </summary>
-	public CodedException5(string message, Exception innerException)
+	public InstallCanceledException(string message, Exception innerException)
 		: base(1602, message, innerException)
 	{
 	}
 
-	public CodedException5(string message)
+	public InstallCanceledException(string message)
 		: this(message, null)
 	{
 	}
 
-	public CodedException5()
+	public InstallCanceledException()
 		: this(null, null)
 	{
 	}
 
-	protected CodedException5(SerializationInfo info, StreamingContext context)
+	protected InstallCanceledException(SerializationInfo info, StreamingContext context)
 		: base(info, context)
 	{
 	}

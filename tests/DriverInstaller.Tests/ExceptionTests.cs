@@ -16,7 +16,7 @@ public class ExceptionTests
     [Fact]
     public void CodedExceptionsCarryTheirCodeAcrossSerialization()
     {
-        CodedExceptionBase[] exceptions = { new CodedException("a"), new CodedException2("b"), new CodedException5("c") };
+        CodedExceptionBase[] exceptions = { new BadQuerySyntaxException("a"), new InvalidHandleException("b"), new InstallCanceledException("c") };
         int[] codes = { 1615, 6, 1602 };
         for (int i = 0; i < exceptions.Length; i++)
         {

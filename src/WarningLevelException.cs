@@ -2,9 +2,9 @@ using System;
 using System.Runtime.Serialization;
 
 [Serializable]
-public sealed class ErrorCodeException : AppFaultException
+public sealed class WarningLevelException : AppFaultException
 {
-    public ErrorCodeException(int level)
+    public WarningLevelException(int level)
         : base("Warning level must be less than " + level + " (inclusive).")
     {
     }
@@ -12,7 +12,7 @@ public sealed class ErrorCodeException : AppFaultException
     /// <summary>
     /// Deserialization constructor, which the formatter calls to rebuild this exception.
     /// </summary>
-    protected ErrorCodeException(SerializationInfo info, StreamingContext context) : base(info, context)
+    protected WarningLevelException(SerializationInfo info, StreamingContext context) : base(info, context)
     {
     }
 }
