@@ -196,8 +196,8 @@ public sealed partial class NetworkConfigurator : IDisposable
 
         object obj = new object();
 
-        INetCfgComponentLocator Class = null;
-        INetCfgComponentEnumerator Emum = null;
+        INetCfgComponentLocator locator = null;
+        INetCfgComponentEnumerator enumerator = null;
         INetCfgComponent pncc = null;
 
         try
@@ -205,19 +205,19 @@ public sealed partial class NetworkConfigurator : IDisposable
             // Enumerates the adapter setup class. The locator, the enumerator and the current
             // component are all released in the finally block, including on an early throw.
             INetCfg_.QueryInterfaceByClass(ref ComGuids.AdapterClassGuid, ref ComGuids.IidComponentLocator, out obj);
-            Class = (INetCfgComponentLocator)obj;
-            if (Class == null)
+            locator = (INetCfgComponentLocator)obj;
+            if (locator == null)
                 throw new Exception(ResourceStrings.GetString(-1769389298));
 
-            Class.EnumerateComponents(out obj);
-            Emum = (INetCfgComponentEnumerator)obj;
-            if (Emum == null)
+            locator.EnumerateComponents(out obj);
+            enumerator = (INetCfgComponentEnumerator)obj;
+            if (enumerator == null)
                 throw new Exception(ResourceStrings.GetString(-1769389205));
 
-            Emum.ResetComponents();
+            enumerator.ResetComponents();
 
             int count;
-            Emum.NextComponent(1, out obj, out count);
+            enumerator.NextComponent(1, out obj, out count);
             pncc = (INetCfgComponent)obj;
 
             while (pncc != null)
@@ -291,7 +291,7 @@ public sealed partial class NetworkConfigurator : IDisposable
                 pncc = null;
                 GC.Collect();
 
-                Emum.NextComponent(1, out obj, out count);
+                enumerator.NextComponent(1, out obj, out count);
                 pncc = (INetCfgComponent)obj;
             }
 
@@ -305,16 +305,16 @@ public sealed partial class NetworkConfigurator : IDisposable
                 pncc = null;
             }
 
-            if (Emum != null)
+            if (enumerator != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(Emum);
-                Emum = null;
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(enumerator);
+                enumerator = null;
             }
 
-            if (Class != null)
+            if (locator != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(Class);
-                Class = null;
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(locator);
+                locator = null;
             }
 
             GC.Collect();
@@ -330,8 +330,8 @@ public sealed partial class NetworkConfigurator : IDisposable
 
         object obj = new object();
 
-        INetCfgComponentLocator Class = null;
-        INetCfgComponentEnumerator Emum = null;
+        INetCfgComponentLocator locator = null;
+        INetCfgComponentEnumerator enumerator = null;
         INetCfgComponent pncc = null;
 
         try
@@ -339,19 +339,19 @@ public sealed partial class NetworkConfigurator : IDisposable
             // Uses the component class GUID, so only components of that setup class are listed,
             // not adapters.
             INetCfg_.QueryInterfaceByClass(ref ComGuids.ComponentClassGuid, ref ComGuids.IidComponentLocator, out obj);
-            Class = (INetCfgComponentLocator)obj;
-            if (Class == null)
+            locator = (INetCfgComponentLocator)obj;
+            if (locator == null)
                 throw new Exception(ResourceStrings.GetString(-1769386672));
 
-            Class.EnumerateComponents(out obj);
-            Emum = (INetCfgComponentEnumerator)obj;
-            if (Emum == null)
+            locator.EnumerateComponents(out obj);
+            enumerator = (INetCfgComponentEnumerator)obj;
+            if (enumerator == null)
                 throw new Exception(ResourceStrings.GetString(-1769386822));
 
-            Emum.ResetComponents();
+            enumerator.ResetComponents();
 
             int count;
-            Emum.NextComponent(1, out obj, out count);
+            enumerator.NextComponent(1, out obj, out count);
             pncc = (INetCfgComponent)obj;
 
             while (pncc != null)
@@ -412,7 +412,7 @@ public sealed partial class NetworkConfigurator : IDisposable
                 pncc = null;
                 GC.Collect();
 
-                Emum.NextComponent(1, out obj, out count);
+                enumerator.NextComponent(1, out obj, out count);
                 pncc = (INetCfgComponent)obj;
             }
 
@@ -426,16 +426,16 @@ public sealed partial class NetworkConfigurator : IDisposable
                 pncc = null;
             }
 
-            if (Emum != null)
+            if (enumerator != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(Emum);
-                Emum = null;
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(enumerator);
+                enumerator = null;
             }
 
-            if (Class != null)
+            if (locator != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(Class);
-                Class = null;
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(locator);
+                locator = null;
             }
 
             GC.Collect();
@@ -502,7 +502,7 @@ public sealed partial class NetworkConfigurator : IDisposable
     /// <summary>
     /// Enables or disables a binding of a network component.
     /// </summary>
-    public void SetBindingEnabled(string bindName, string bindingName, bool e, ref bool removDetectedOut)
+    public void SetBindingEnabled(string componentId, string bindingName, bool enabled, ref bool restartRequired)
     {
         object obj = new object();
 
@@ -513,11 +513,11 @@ public sealed partial class NetworkConfigurator : IDisposable
             try
             {
                 // FindComponent
-                INetCfg_.FindComponentById(bindName, out obj);
+                INetCfg_.FindComponentById(componentId, out obj);
                 pncc = (INetCfgComponent)obj;
 
                 if (pncc == null)
-                    throw new Exception(string.Format(ResourceStrings.GetString(-1769386971), bindName));
+                    throw new Exception(string.Format(ResourceStrings.GetString(-1769386971), componentId));
 
                 IBindingInterfaceEnumerator bindings = null;
                 INetCfgBinding binding = null;
@@ -546,8 +546,8 @@ public sealed partial class NetworkConfigurator : IDisposable
                             // it is not routed through HandleComException.
                             if (parts[1] == bindingName)
                             {
-                                binding.SetBindingEnabled(e);
-                                HandleResult(INetCfg_.Apply(), ref removDetectedOut);
+                                binding.SetBindingEnabled(enabled);
+                                HandleResult(INetCfg_.Apply(), ref restartRequired);
                                 break;
                             }
 
@@ -579,9 +579,9 @@ public sealed partial class NetworkConfigurator : IDisposable
             }
             catch (COMException ex)
             {
-                // Only COM errors are mapped. A restart request sets removDetectedOut, and the
+                // Only COM errors are mapped. A restart request sets restartRequired, and the
                 // other exceptions raised in this method propagate unchanged.
-                HandleComException(ex, ref removDetectedOut);
+                HandleComException(ex, ref restartRequired);
             }
         }
         finally
@@ -600,8 +600,8 @@ public sealed partial class NetworkConfigurator : IDisposable
     /// Installs a new network component.
     /// </summary>
     /// <param name="info">File path of the inf information file.</param>
-    /// <param name="removDetected">Set to true if the system must be restarted to complete the operation.</param>
-    public void InstallComponent(string info, ref bool removDetected)
+    /// <param name="restartRequired">Set to true if the system must be restarted to complete the operation.</param>
+    public void InstallComponent(string info, ref bool restartRequired)
     {
         string originalInfFileName = HelperUtil.GetInfoFileName(info);
 
@@ -661,7 +661,7 @@ public sealed partial class NetworkConfigurator : IDisposable
                     // The setup flags value of 2 and an upgrade build of 0 are passed through
                     // unchanged. The returned component is only held so it can be released in the
                     // finally block.
-                    HandleResult(NetCfgInstaller.InstallFromInf(originalInfFileName, optionsPtr, 2, 0, null, null, out obj), ref removDetected);
+                    HandleResult(NetCfgInstaller.InstallFromInf(originalInfFileName, optionsPtr, 2, 0, null, null, out obj), ref restartRequired);
                     NetCfgComponent = (INetCfgComponent)obj;
                 }
                 finally
@@ -671,13 +671,13 @@ public sealed partial class NetworkConfigurator : IDisposable
 
                 // Apply commits the install. A restart request is a success code, which
                 // HandleResult turns into the flag.
-                HandleResult(INetCfg_.Apply(), ref removDetected);
+                HandleResult(INetCfg_.Apply(), ref restartRequired);
 
                 Trace.WriteLine(ResourceStrings.GetString(-1769386103));
             }
             catch (COMException ex)
             {
-                HandleComException(ex, ref removDetected);
+                HandleComException(ex, ref restartRequired);
             }
         }
         finally
@@ -702,12 +702,12 @@ public sealed partial class NetworkConfigurator : IDisposable
     /// Removes a network component.
     /// </summary>
     /// <param name="component">The id of the component.</param>
-    /// <param name="removDetectedOut">Set to true if the system must be restarted to complete the operation.</param>
-    public void RemoveComponent(string component, ref bool removDetectedOut)
+    /// <param name="restartRequired">Set to true if the system must be restarted to complete the operation.</param>
+    public void RemoveComponent(string component, ref bool restartRequired)
     {
         object obj = new object();
 
-        INetCfgComponentLocator Class = null;
+        INetCfgComponentLocator locator = null;
         INetCfgComponent pncc = null;
 
         try
@@ -724,13 +724,13 @@ public sealed partial class NetworkConfigurator : IDisposable
                 pncc.GetClassGuid(out classGuid);
 
                 INetCfg_.QueryInterfaceByClass(ref classGuid, ref ComGuids.IidComponentLocator, out obj);
-                Class = (INetCfgComponentLocator)obj;
-                if (Class == null)
+                locator = (INetCfgComponentLocator)obj;
+                if (locator == null)
                     throw new Exception(ResourceStrings.GetString(-1769386220));
 
                 // The installer is obtained by casting the locator object, so a failed cast throws
                 // InvalidCastException and never reaches the null check.
-                INetCfgInstaller installer = (INetCfgInstaller)Class;
+                INetCfgInstaller installer = (INetCfgInstaller)locator;
                 if (installer == null)
                     throw new Exception(ResourceStrings.GetString(-1769386035));
 
@@ -748,18 +748,18 @@ public sealed partial class NetworkConfigurator : IDisposable
                     Marshal.StructureToPtr(options, optionsPtr, false);
                     // The null references pointer means no out-of-band list is requested. Apply
                     // below commits the removal.
-                    HandleResult(installer.RemoveComponentObject(pncc, optionsPtr, IntPtr.Zero), ref removDetectedOut);
+                    HandleResult(installer.RemoveComponentObject(pncc, optionsPtr, IntPtr.Zero), ref restartRequired);
                 }
                 finally
                 {
                     Marshal.FreeHGlobal(optionsPtr);
                 }
 
-                HandleResult(INetCfg_.Apply(), ref removDetectedOut);
+                HandleResult(INetCfg_.Apply(), ref restartRequired);
             }
             catch (COMException ex)
             {
-                HandleComException(ex, ref removDetectedOut);
+                HandleComException(ex, ref restartRequired);
             }
         }
         finally
@@ -770,10 +770,10 @@ public sealed partial class NetworkConfigurator : IDisposable
                 pncc = null;
             }
 
-            if (Class != null)
+            if (locator != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(Class);
-                Class = null;
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(locator);
+                locator = null;
             }
 
             GC.Collect();
@@ -786,14 +786,14 @@ public sealed partial class NetworkConfigurator : IDisposable
     /// with a readable message.
     /// </summary>
     /// <param name="ex">COMException</param>
-    /// <param name="res">Set to true if the system must be restarted.</param>
+    /// <param name="restartRequired">Set to true if the system must be restarted.</param>
     /// <exception cref="System.Exception"/>
-    private static void HandleComException(COMException ex, ref bool res)
+    private static void HandleComException(COMException ex, ref bool restartRequired)
     {
         // restart required
         if (ex.ErrorCode == 0x0004A020)
         {
-            res = true;
+            restartRequired = true;
 
             return;
         }
@@ -824,12 +824,12 @@ public sealed partial class NetworkConfigurator : IDisposable
     /// the interop layer drops, so it sets the flag here.
     /// </summary>
     /// <param name="hr">The HRESULT of the call.</param>
-    /// <param name="res">Set to true if the system must be restarted.</param>
-    private static void HandleResult(int hr, ref bool res)
+    /// <param name="restartRequired">Set to true if the system must be restarted.</param>
+    private static void HandleResult(int hr, ref bool restartRequired)
     {
         Marshal.ThrowExceptionForHR(hr);
         if (hr == 0x0004A020)
-            res = true;
+            restartRequired = true;
     }
 
     /// <summary>
