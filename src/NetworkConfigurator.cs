@@ -96,7 +96,7 @@ public sealed partial class NetworkConfigurator : IDisposable
                 Trace.WriteLine(ResourceStrings.GetString(-1769389969));
 
                 // coCreate COM
-                object obj = new object();
+                object obj;
 
                 int ret = CoCreateInstance(ref ComGuids.ClsidNetCfg, null, clsContext, ref ComGuids.IidNetCfg, out obj);
                 if (ret != 0)
@@ -194,7 +194,7 @@ public sealed partial class NetworkConfigurator : IDisposable
     {
         List<NetworkAdapter> adapters = new List<NetworkAdapter>();
 
-        object obj = new object();
+        object obj;
 
         INetCfgComponentLocator locator = null;
         INetCfgComponentEnumerator enumerator = null;
@@ -259,7 +259,7 @@ public sealed partial class NetworkConfigurator : IDisposable
                 {
                     Trace.WriteLine(string.Format(ResourceStrings.GetString(-1769389400), name, pnpId));
                 }
-                else if ((status & 127) != 1 && (status & 127) != 4)
+                else if ((status & 127) != (int)COMPONENT_CHARACTERISTICS.NCF_VIRTUAL && (status & 127) != (int)COMPONENT_CHARACTERISTICS.NCF_PHYSICAL)
                 {
                     Trace.WriteLine(String.Format(ResourceStrings.GetString(-1769389362), name, pnpId,
                                 Enum.Format(typeof(COMPONENT_CHARACTERISTICS), status, ResourceStrings.GetString(-1769389489))));
@@ -328,7 +328,7 @@ public sealed partial class NetworkConfigurator : IDisposable
     {
         List<NetworkComponent> components = new List<NetworkComponent>();
 
-        object obj = new object();
+        object obj;
 
         INetCfgComponentLocator locator = null;
         INetCfgComponentEnumerator enumerator = null;
@@ -448,7 +448,7 @@ public sealed partial class NetworkConfigurator : IDisposable
     /// <returns>The component, or null if it is not installed.</returns>
     public NetworkComponent FindComponent(string componentId)
     {
-        object obj = new object();
+        object obj;
 
         INetCfgComponent pncc = null;
 
@@ -504,7 +504,7 @@ public sealed partial class NetworkConfigurator : IDisposable
     /// </summary>
     public void SetBindingEnabled(string componentId, string bindingName, bool enabled, ref bool restartRequired)
     {
-        object obj = new object();
+        object obj;
 
         INetCfgComponent pncc = null;
 
@@ -605,7 +605,7 @@ public sealed partial class NetworkConfigurator : IDisposable
     {
         string originalInfFileName = HelperUtil.GetInfoFileName(info);
 
-        object obj = new object();
+        object obj;
 
         INetCfgInstaller NetCfgInstaller = null;
         INetCfgComponent NetCfgComponent = null;
@@ -705,7 +705,7 @@ public sealed partial class NetworkConfigurator : IDisposable
     /// <param name="restartRequired">Set to true if the system must be restarted to complete the operation.</param>
     public void RemoveComponent(string component, ref bool restartRequired)
     {
-        object obj = new object();
+        object obj;
 
         INetCfgComponentLocator locator = null;
         INetCfgComponent pncc = null;
