@@ -43,9 +43,9 @@ namespace DriverInstaller
 		{
 			// The packages come from the dependencies found at construction, so this adds nothing
 			// until CollectInternalDependencies has run.
-			foreach (InstalledProduct productInstallation in GetInternalDependencies())
+			foreach (InstalledProduct dependency in GetInternalDependencies())
 			{ 
-				m_driverPackages.AddRange(productInstallation.GetDriverPackages()); 
+				m_driverPackages.AddRange(dependency.GetDriverPackages()); 
 			}
 		}
 
